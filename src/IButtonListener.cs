@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IButtonListener {
+	void OnButton(Button3D button);
+}

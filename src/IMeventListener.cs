@@ -1,0 +1,4 @@
+public interface IMeventListener<T> where T:MeventBase{
+
+	void OnMevent(T mevent);
+}

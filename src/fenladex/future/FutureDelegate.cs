@@ -1,0 +1,5 @@
+namespace fenladex.future
+{
+	public delegate void FutureDelegate<T>(T result);
+
+}

@@ -1,0 +1,6 @@
+namespace fenladex.future
+{
+
+	public delegate void FutureErrorDelegate(int code, string message, object data);
+
+}

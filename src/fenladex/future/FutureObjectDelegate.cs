@@ -1,0 +1,6 @@
+namespace fenladex.future
+{
+
+	public delegate void FutureObjectDelegate(object result);
+
+}

@@ -1,0 +1,6 @@
+namespace fenladex.future
+{
+
+	public delegate Future<TFutureResult> NextFutureDelegate<TResult, TFutureResult>(TResult result);
+	
+}
