@@ -14,5 +14,13 @@ public class AchievementBox : MonoBehaviour {
 
 	public void Show(AchievementData data, bool achieved)
 	{
+		Title.text = data.Name;
+		Description.text = data.Description;
+
+		Vector3 scale = Progress.localScale;
+		scale.x = achieved ? 1f : data.ProgressPercent;
+		Progress.localScale = scale;
+
+		AchievedElement.gameObject.SetActive(achieved);
 	}
 }

@@ -7,11 +7,6 @@ public class MeventBase
 	public int DispatchIndex;
 }
 
-public interface IMeventListener<T>
-{
-	void OnMevent(T unitEvent);
-}
-
 public class MeventDispatcher<T> where T : MeventBase
 {
 	static MeventDispatcher<T> instance;
