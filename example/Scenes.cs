@@ -137,6 +137,7 @@ public static class Scenes
 		menu.OptionsScreenPrefab.AddComponent<OptionsScreen>().ButtonPrefab = menu.ButtonPrefab;
 
 		menu.AboutScreenPrefab = Prefab("CreditsScreen");
+		menu.AboutScreenPrefab.AddComponent<MeshRenderer>();
 		menu.AboutScreenPrefab.AddComponent<FadeInOut>();
 		Text("Title", menu.AboutScreenPrefab.transform, "Credits", 0f, 1f);
 		GameObject link = Obj("Link", menu.AboutScreenPrefab.transform);
@@ -153,14 +154,14 @@ public static class Scenes
 		Obj("Social").AddComponent<WSocial>();
 	}
 
-	static void BuildLevel()
+	public static void BuildLevel()
 	{
 		GameObject ground = Obj("Ground", null, 0, -0.5f, 0);
 		ground.transform.localScale = new Vector3(100f, 1f, 100f);
 		Collider groundCollider = ground.AddComponent<Collider>();
 		Skidmarks skidmarks = Obj("Skidmarks").AddComponent<Skidmarks>();
 
-		GameObject player = Obj("Player", null, 0, 0.5f, 0);
+		GameObject player = Obj("Player");
 		player.tag = "Player";
 		player.AddComponent<Collider>();
 		Player playerScript = player.AddComponent<Player>();
@@ -180,6 +181,7 @@ public static class Scenes
 
 		Game game = Obj("Game").AddComponent<Game>();
 		game.StartPos = Obj("Start", null, 0, 0.5f, 0).transform;
+		game.StartPos.rotation = Quaternion.Euler(0, 90, 0);
 		GameObject goal = Obj("Goal", null, 20f, 0.5f, 0);
 		goal.transform.localScale = new Vector3(2f, 2f, 2f);
 		goal.AddComponent<Collider>().isTrigger = true;

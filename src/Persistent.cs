@@ -15,7 +15,7 @@ using System;
 /// </summary>
 public class PlayerPrefsWrapper : MonoBehaviour
 {
-    Dictionary<string, System.Object> data = new Dictionary<string, System.Object>();
+    protected Dictionary<string, System.Object> data = new Dictionary<string, System.Object>();
 
     protected void Load()
     {
@@ -249,6 +249,7 @@ public class Persistent : PlayerPrefsWrapper
     public void clearSavedGame()
     {
         PlayerPrefs.DeleteAll();
+        data.Clear();
         Save();
     }
 

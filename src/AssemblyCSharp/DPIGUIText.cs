@@ -44,6 +44,7 @@ public class TextWithShadow : MonoBehaviour {
 	{
 		tf = GetComponent<GUIText>();
 		var shadow = (GameObject)GameObject.Instantiate(tf.gameObject, tf.transform.position, tf.transform.rotation);
+		DestroyImmediate(shadow.GetComponent<TextWithShadow>());
 		shadow.transform.parent = tf.transform;
 		shadow.transform.Translate(0, 0, -5f);
 
