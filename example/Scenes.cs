@@ -196,7 +196,6 @@ public static class Scenes
 		water.transform.localScale = new Vector3(100f, 1f, 100f);
 		water.AddComponent<Collider>().isTrigger = true;
 		water.AddComponent<FailCollider>().ColliderFailType = FailCollider.FailType.Water;
-		water.AddComponent<WaterLOD>();
 
 		BuildHUD();
 	}
