@@ -158,6 +158,8 @@ public class LevelTests : GameTest
 		Assert.Subset(Texts().ToHashSet(), new[] { "Time: 0:02", "New Record!", "Gold", "0:08", "0:10", "0:30", "Next", "Restart", "Menu" }.ToHashSet());
 		Assert.Equal(Dependencies.Get<LevelConfig>().GoldColor, Find<LvlComplete>().MedalLbl.renderer.material.color);
 		Assert.Equal(2f, Dependencies.Get<Persistent>().GetLevelTime("Level_Tutorial"));
+		PlayerWheel wheel = Find<Player>().wheelLeft;
+		Assert.True(wheel.Wheel.brakeTorque > wheel.IdleBrakeTorque * 2);
 		Frames(60);
 		Assert.Equal("0:02", Find<HUD>().TimeText.text);
 
