@@ -28,8 +28,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -162,7 +160,6 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
