@@ -6,14 +6,6 @@ namespace fenladex.future
 
 		public event FutureErrorDelegate Error;
 
-		public T Result { get; private set; }
-
-		public int ErrorCode { get; private set; }
-
-		public string ErrorMessage { get; private set; }
-
-		public object ErrorData { get; private set; }
-
 		public bool HasValue { get; private set; }
 
 		public bool HasError { get; private set; }
@@ -24,7 +16,6 @@ namespace fenladex.future
 
 		public void Resolve(object result)
 		{
-			Result = (T)result;
 			HasValue = true;
 			if (Done != null)
 				Done(result);
@@ -32,9 +23,6 @@ namespace fenladex.future
 
 		public void Reject(int code = -1, string message = "", object data = null)
 		{
-			ErrorCode = code;
-			ErrorMessage = message;
-			ErrorData = data;
 			HasError = true;
 			if (Error != null)
 				Error(code, message, data);
