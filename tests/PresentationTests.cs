@@ -11,6 +11,11 @@ public class PresentationTests : GameTest
 		void Update() { throw new InvalidOperationException("Bad wheel"); }
 	}
 
+	class LooseBolt : MonoBehaviour
+	{
+		void Update() { throw new NullReferenceException("Bolt on the right armrest"); }
+	}
+
 	[Fact]
 	public void MenuButtonClickPlaysButtonSoundAndShowsPressedTexture()
 	{
@@ -160,6 +165,19 @@ public class PresentationTests : GameTest
 		Assert.All(shown[0].Split('\n'), line => Assert.True(line.Length <= 70, line));
 		Assert.True(shown[0].Length <= 320);
 		Assert.Single(Log.Split('\n').Where(l => l.StartsWith("GoogleAnalytics event: Exception, Brake failed")));
+	}
+
+	[Fact]
+	public void SameExceptionFromUpdateOnSeveralFramesIsShownAndReportedOnce()
+	{
+		StartGame();
+		GameObject bolt = new GameObject("bolt");
+		bolt.AddComponent<LooseBolt>();
+		Frames(3);
+		UnityEngine.Object.Destroy(bolt);
+		Frames(500);
+		Assert.Single(Texts(), t => t.Contains("Bolt on the right armrest"));
+		Assert.Single(Log.Split('\n'), l => l.StartsWith("GoogleAnalytics event: Exception, NullReferenceException: Bolt"));
 	}
 
 	[Fact]

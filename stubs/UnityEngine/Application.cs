@@ -1,5 +1,6 @@
 // Stand-in for the engine's application, clock and log: scene loading, platform, quitting, time and Debug output.
 using System;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -68,7 +69,7 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
-			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
+			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, Regex.Replace(exception.StackTrace ?? "", @"\n\s*at (System\.Reflection\.|InvokeStub_).*", ""));
 		}
 
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
