@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Achievements;
@@ -80,6 +81,26 @@ public class ProgressTests : GameTest
 		Frames(70);
 		Assert.Equal(10f / 21f, Achievement(AchievementData.ID.AllLevelsGold).ProgressPercent, 3);
 		Assert.Equal(11f / 21f, Achievement(AchievementData.ID.AllLevels).ProgressPercent, 3);
+	}
+
+	[Fact]
+	public void AchievementProgressIsRestoredWhereDecimalsAreWrittenWithAComma()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			StartGame();
+			EnterLevel(2);
+			Frames(300);
+			Host.Enter("Goal");
+			Frames(70);
+			float progress = Achievement(AchievementData.ID.Progress).ProgressPercent;
+			Assert.True(progress > 0);
+			StartGame();
+			Assert.Equal(progress, Achievement(AchievementData.ID.Progress).ProgressPercent);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -62,14 +62,14 @@ namespace Achievements
 			int i = 1; // first is the id
 			
 			TimesAchieved 	= Convert.ToInt32(split[i++]);
-			ProgressPercent	= (float)Convert.ToDouble(split[i++]);
+			ProgressPercent	= (float)Convert.ToDouble(split[i++], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		public override string ToString()
 		{
 			return ((int)Id).ToString() + "," +
 				Convert.ToString(TimesAchieved) + "," +
-					Convert.ToString(ProgressPercent);
+					Convert.ToString(ProgressPercent, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 
