@@ -69,7 +69,7 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
-			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, Regex.Replace(exception.StackTrace ?? "", @"\n\s*at (System\.Reflection\.|InvokeStub_).*", ""));
+			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, Regex.Replace(exception.StackTrace ?? "", @"\n\s*at (System\.Reflection\.|System\.RuntimeMethodHandle\.|InvokeStub_).*", ""));
 		}
 
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
