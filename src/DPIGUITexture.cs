@@ -13,7 +13,7 @@ public class DPIGUITexture : MonoBehaviour {
 		float pixelAspectRatio = guiWidth/guiHeight;
 		
 		float scaleFactorX = pixelAspectRatio * size / screenAspectRatio;
-		float scaleFactorY = pixelAspectRatio * size;
+		float scaleFactorY = size;
 		
 		transform.localScale = new Vector3(scaleFactorX, scaleFactorY, 1.0f);
 	}

@@ -215,7 +215,8 @@ public class PartsTests : GameTest
 		}
 		Assert.Equal("64.0", fpsText.text);
 		Assert.Equal(Color.green, fpsText.material.color);
-		Near(new Vector3(0.1f * 9 / 16, 0.1f, 1), icon.transform.localScale);
+		Near(new Vector3(0.1f * 9 / 16, 0.05f, 1), icon.transform.localScale);
+		Assert.Equal(2, icon.transform.localScale.x * Screen.width / (icon.transform.localScale.y * Screen.height), 3);
 		shadowed.setText("Go");
 		GUIText[] texts = title.GetComponentsInChildren<GUIText>();
 		Assert.Equal(2, texts.Length);
