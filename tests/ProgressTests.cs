@@ -28,6 +28,9 @@ public class ProgressTests : GameTest
 		Assert.DoesNotContain("SpeedFreak", Texts());
 		Frames(95);
 		Assert.Contains("SpeedFreak", Texts());
+		Host.Key(KeyCode.B);
+		Frames(95);
+		Assert.DoesNotContain("FacePlant", Texts());
 
 		StartGame();
 		Assert.Equal(1, Achievement(AchievementData.ID.OffWorld).TimesAchieved);

@@ -272,7 +272,7 @@ namespace Achievements
 			// at 0, 1.5 and 3.0 seconds.
 			timeUntilPopup -= Time.deltaTime;
 			
-			if (Input.GetKeyDown(KeyCode.B))
+			if (Application.isEditor && Input.GetKeyDown(KeyCode.B))
 			{
 				Achieved(achievements[0]);
 			}

@@ -30,6 +30,7 @@ namespace UnityEngine
 		/// <summary>A desktop player unless the host sets another.</summary>
 		public static RuntimePlatform platform { get; set; }
 		public static bool isPlaying { get { return true; } }
+		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get; internal set; }
 		public static int loadedLevel { get; internal set; }
 
