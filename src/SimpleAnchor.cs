@@ -32,6 +32,7 @@ public class SimpleAnchor : MonoBehaviour
 		Camera camera = Camera.main;
 		if(CameraOverride != null) camera = CameraOverride;
 		if(camera == null) return;
+		z -= camera.transform.position.z;
 		
 		Vector3 minPos = camera.ViewportToWorldPoint(new Vector3(0,0,z));
 		Vector3 maxPos = camera.ViewportToWorldPoint(new Vector3(1,1,z));
