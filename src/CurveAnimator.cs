@@ -71,9 +71,8 @@ public class CurveAnimator : MonoBehaviour {
 		if (Loop) {
 			currentTime %= AnimationTime;
 		} else if (currentTime > AnimationTime) {
+			running = currentTime < AnimationTime + Time.deltaTime;
 			currentTime = AnimationTime;
-
-			running = false;
 		}
 	}
 }

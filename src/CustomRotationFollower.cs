@@ -54,6 +54,7 @@ public class CustomRotationFollower : MonoBehaviour {
 		newAngle.x *= angleMul.x;
 		newAngle.y *= angleMul.y;
 		newAngle.z *= angleMul.z;
+		newAngle += angleOffset;
 
 		Quaternion newRot = new Quaternion();
 		newRot.eulerAngles = newAngle;

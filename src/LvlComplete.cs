@@ -58,6 +58,7 @@ public class LvlComplete : MonoBehaviour, IButtonListener {
 	}
 
 	public void OnButton(Button3D button) {
+		if (activeButton != null) return;
 		activeButton = button;
 
 		Anim[] anims = transform.GetComponentsInChildren<Anim>();

@@ -244,6 +244,7 @@ public class Menu : MonoBehaviour, IButtonListener {
 	void DestroyButton(Button3D btn, float delay) {
 		if (btn == null || btn.gameObject == null)
 			return;
+		btn.RemoveListener(this);
 		TweenParms tp = new TweenParms();
 		tp.Prop("localPosition", btn.transform.localPosition + Vector3.right * 5f);
 		tp.Ease(EaseType.EaseInCubic);

@@ -209,7 +209,7 @@ public class Persistent : PlayerPrefsWrapper
         {
             return new List<string>();
         }
-        string[] data = GetString("achi").Split('&');
+        string[] data = GetString("achi").Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries);
         List<string> list = new List<string>();
         list.AddRange(data);
         return list;
