@@ -78,33 +78,31 @@ public class LevelConfig : MonoBehaviour
 	{
         Levels = new List<LevelData>();
 
-	    LevelData lvl = null;
-
         // Tutorial level:
-        lvl = AddLevel("Level_Tutorial", 30, 10, 8);
+        AddLevel("Level_Tutorial", 30, 10, 8);
 
         // Second tutorial level:
-        lvl = AddLevel("Level_Tutorial2", 30, 15, 10);        
+        AddLevel("Level_Tutorial2", 30, 15, 10);        
 
-        lvl = AddLevel("Level_Stairs", 40, 25, 15);
-        lvl = AddLevel("Level_PrecisionWheeling", 40, 25, 15);
-        lvl = AddLevel("Level_ManyStairs", 50, 40, 30);        
-        lvl = AddLevel("Level_StoreEntrance", 35, 25, 15);
-	    lvl = AddLevel("Level_Park",45,35,25);	    
-	    lvl = AddLevel("Level_Slope",50,40,25);	    
-	    lvl = AddLevel("Level_RoundStairs",55,45,35);	    
-	    lvl = AddLevel("Level_ParkHill",65,55,45);	    
-	    lvl = AddLevel("Level_Escalator",45,35,25);	    
-	    lvl = AddLevel("Level_CurvyStairs",65,45,35);	    
-	    lvl = AddLevel("Level_ObstacleCourse",50,40,30);	    
-	    lvl = AddLevel("Level_ParkingGarage",55,45,35);	    
-	    lvl = AddLevel("Level_Platform",45,35,25);	    
-	    lvl = AddLevel("Level_Carousel",65,45,35);	    
-	    lvl = AddLevel("Level_MovingPlatform",50,40,30);	    
-	    lvl = AddLevel("Level_PlatformsIntro",55,45,35);	    
-	    lvl = AddLevel("Level_ParkBridge",90,70,50);	    
-	    lvl = AddLevel("Level_Slalom",80,60,40);	    
-	    lvl = AddLevel("Level_Extreme",120,100,70);	    
+        AddLevel("Level_Stairs", 40, 25, 15);
+        AddLevel("Level_PrecisionWheeling", 40, 25, 15);
+        AddLevel("Level_ManyStairs", 50, 40, 30);        
+        AddLevel("Level_StoreEntrance", 35, 25, 15);
+	    AddLevel("Level_Park",45,35,25);	    
+	    AddLevel("Level_Slope",50,40,25);	    
+	    AddLevel("Level_RoundStairs",55,45,35);	    
+	    AddLevel("Level_ParkHill",65,55,45);	    
+	    AddLevel("Level_Escalator",45,35,25);	    
+	    AddLevel("Level_CurvyStairs",65,45,35);	    
+	    AddLevel("Level_ObstacleCourse",50,40,30);	    
+	    AddLevel("Level_ParkingGarage",55,45,35);	    
+	    AddLevel("Level_Platform",45,35,25);	    
+	    AddLevel("Level_Carousel",65,45,35);	    
+	    AddLevel("Level_MovingPlatform",50,40,30);	    
+	    AddLevel("Level_PlatformsIntro",55,45,35);	    
+	    AddLevel("Level_ParkBridge",90,70,50);	    
+	    AddLevel("Level_Slalom",80,60,40);	    
+	    AddLevel("Level_Extreme",120,100,70);	    
 	    
         SetCurrentLevel(getLevelByName(Application.loadedLevelName));
         Dependencies.Set<LevelConfig>(this);
