@@ -36,13 +36,13 @@ public class ExceptionInformer : MonoBehaviour {
 				conditionFormatted = conditionFormatted.Substring(0, 300) + "...";
 			}
 
-			int l = 60;
+			int lineLength = 60;
 			int i = 0;
 			while (i < 300) {
 				if (i >= conditionFormatted.Length)
 					break;
 				conditionFormatted = conditionFormatted.Insert(i, "\n");
-				i += l;
+				i += lineLength;
 			}
 
 			StartCoroutine(Show(conditionFormatted));

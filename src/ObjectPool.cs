@@ -22,15 +22,15 @@ public class ObjectPool<T> {
 		
 		for(int i=0;i<list.Length;i++)
 		{	
-			var clones = (GameObject)GameObject.Instantiate(prefab);
-			clones.transform.parent = parent;
-			list[i] = (T)(object)clones;
+			var clone = (GameObject)GameObject.Instantiate(prefab);
+			clone.transform.parent = parent;
+			list[i] = (T)(object)clone;
 		}
 	}
 	
 	public T Next()	{
 		var result = list[currentIndex];
-		currentIndex = (currentIndex += 1) % list.Length;
+		currentIndex = (currentIndex + 1) % list.Length;
 		return result;
 	}
 }

@@ -100,8 +100,8 @@ public class PlayerWheel : MonoBehaviour {
 			float sS = Mathf.Abs(info.sidewaysSlip);
 			float fS = Mathf.Abs(info.forwardSlip);
 			if (sS > skidmarkThreshold || fS > skidmarkThreshold) {
-				float forfce = Mathf.Max(sS,fS)/skidmarkThreshold * 0.5f;
-				skidmarkID = skidmarks.AddSkidMark(info.point,info.normal,forfce,0.08f,skidmarkID);
+				float force = Mathf.Max(sS,fS)/skidmarkThreshold * 0.5f;
+				skidmarkID = skidmarks.AddSkidMark(info.point,info.normal,force,0.08f,skidmarkID);
 			} else {
 				skidmarkID = -1;
 			}
@@ -114,8 +114,8 @@ public class PlayerWheel : MonoBehaviour {
 
 		if (timeSinceInput<1) {
 			if(!isBraking) {
-				float torgue = (targetRPM-Wheel.rpm)*targetRPMForce;
-				Wheel.motorTorque = torgue;
+				float torque = (targetRPM-Wheel.rpm)*targetRPMForce;
+				Wheel.motorTorque = torque;
 				targetRPMForce *= MotorTargetForceDampning;
 				Debug.DrawRay(transform.position+Vector3.up*0.9f,transform.forward*targetRPM*0.01f,Color.yellow);
 			}

@@ -58,13 +58,13 @@ public class SpriteSheetAnimation : MonoBehaviour {
 			
 			CurrentFrame = CurrentFrame % NumFrames;
 			
-			float Up = (float)(((CurrentFrame % SheetWidth)))/(SheetWidth);
-			float Down = 1f - (float)(((int)(CurrentFrame / SheetWidth)))/(SheetHeight);
-			Down -= 1f/SheetHeight;
+			float offsetU = (float)(CurrentFrame % SheetWidth)/SheetWidth;
+			float offsetV = 1f - (float)(CurrentFrame / SheetWidth)/SheetHeight;
+			offsetV -= 1f/SheetHeight;
 			
 			for(int i=0; i<uvs.Length;i++){
-				uvs[i].x = orgUvs[i].x + Up;
-				uvs[i].y = orgUvs[i].y + Down;
+				uvs[i].x = orgUvs[i].x + offsetU;
+				uvs[i].y = orgUvs[i].y + offsetV;
 			}
 			mesh.mesh.uv = uvs;
 			lastFrame = CurrentFrame;
