@@ -24,7 +24,7 @@ public class GameMenu : MonoBehaviour, IButtonListener
         // anim bg
         Background.localScale = new Vector3(bgOrgScale.x, bgOrgScale.y, 0.01f);
         TweenParms parms = new TweenParms();
-        parms.Prop("localScale", new Vector3(bgOrgScale.x, bgOrgScale.y, bgOrgScale.z));
+        parms.Prop("localScale", bgOrgScale);
         parms.Ease(EaseType.EaseOutCubic);
         parms.Delay(0);
 

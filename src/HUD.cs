@@ -35,8 +35,6 @@ public class HUD : MonoBehaviour, IButtonListener
         float aspect = (float)Screen.width / (float)Screen.height;
         Vector3 bottomLeft = HUDCamera.ScreenToWorldPoint(new Vector3(0, 0, 0.4f));
         Vector3 bottomRight = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0.4f));
-        Vector3 topLeft = HUDCamera.ScreenToWorldPoint(new Vector3(0, Screen.height, 0.4f));
-        Vector3 topRight = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0.4f));
 
         Vector3 pos = BestTimeText.transform.parent.localPosition;
         pos.x = bottomRight.x - 0.375f;

@@ -194,7 +194,7 @@ public class Menu : MonoBehaviour, IButtonListener {
 	
 
 	public void OnButton(Button3D button) {
-		ButtonID id = (ButtonID) (int) button.Data;
+		ButtonID id = (ButtonID) button.Data;
 		if (!acceptButtonInput && id != ButtonID.Back) {
 			return;
 		}

@@ -15,7 +15,7 @@ public class RemoteLogging : MonoBehaviour {
 	public WWW LogRemotely(string message)
 	{
 		if (numLogsSent >= maxNumOfLogs) return null;
-		var url = ("http://logs.example/http/log.php?type=error&productID=extreme_wheelchairing");
+		var url = "http://logs.example/http/log.php?type=error&productID=extreme_wheelchairing";
 		var dict = new Dictionary<string, string>();
 		dict["deviceModel"] = SystemInfo.deviceModel;
 		dict["graphicsMemorySize"] = string.Empty + SystemInfo.graphicsMemorySize;

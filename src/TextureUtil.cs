@@ -4,7 +4,7 @@ public class TextureUtil {
 	
 	public static void FillEntire(Texture2D texture, Color color)
 	{
-		FillRect(texture, 0, 0, (int)texture.width, (int)texture.height, color);
+		FillRect(texture, 0, 0, texture.width, texture.height, color);
 	}
 	
 	public static void FillRect(Texture2D texture, int x, int y, int w, int h, Color color)
